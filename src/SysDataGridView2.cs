@@ -159,7 +159,7 @@ namespace SysFramework.Tools.SysGridView2
                     InitializeDatabaseMode();
                 }
 
-                else if (mGridMode == Mode.MEMORY)
+                else if (mGridMode == Mode.IN_MEMORY)
                 {
                     // Switching to MEMORY clears the retriever and cache, so a later DATABASE bind
                     // has to rebuild them through BindDBTableToGridview.
