@@ -11,6 +11,7 @@ namespace DevComponents.DotNetBar.SuperGrid
     public class SuperGridControl : Control
     {
         private const int FilterGlyphWidth = 14;
+        private static readonly Image EmptyImage = new Bitmap(1, 1);
         private int m_UpdateCount;
         internal readonly DataGridView View = new DataGridView();
 
@@ -93,7 +94,10 @@ namespace DevComponents.DotNetBar.SuperGrid
                 for (int i = 0; i < filterRow.Cells.Count; i++)
                 {
                     if (!(filterRow.Cells[i] is DataGridViewTextBoxCell))
-                        filterRow.Cells[i] = new DataGridViewTextBoxCell();
+                    {
+                        filterRow.Cells.RemoveAt(i);
+                        filterRow.Cells.Insert(i, new DataGridViewTextBoxCell());
+                    }
                 }
             }
             View.Invalidate();
@@ -113,7 +117,9 @@ namespace DevComponents.DotNetBar.SuperGrid
                 try { value = Image.FromStream(new System.IO.MemoryStream(bytes)); }
                 catch (ArgumentException) { value = null; }
             }
-            e.Value = value;
+            if (value is DBNull)
+                value = null;
+            e.Value = value == null && View.Columns[e.ColumnIndex] is DataGridViewImageColumn ? EmptyImage : value;
         }
 
         /// <summary>
@@ -176,11 +182,17 @@ namespace DevComponents.DotNetBar.SuperGrid
             get { return PrimaryGrid.ColumnHeader.FilterImageVisibility == ImageVisibility.Always; }
         }
 
+        /// <summary>Where a header's filter glyph starts: left of the place of the sort arrow.</summary>
+        private static int GlyphLeft(int headerWidth)
+        {
+            return Math.Max(0, headerWidth - 2 * FilterGlyphWidth);
+        }
+
         private void View_ColumnHeaderMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
             GridColumn column = PrimaryGrid.Columns[e.ColumnIndex];
             Rectangle cell = View.GetCellDisplayRectangle(e.ColumnIndex, -1, false);
-            if (e.Button == MouseButtons.Left && ShowsFilterGlyph && e.X >= cell.Width - FilterGlyphWidth)
+            if (e.Button == MouseButtons.Left && ShowsFilterGlyph && e.X >= GlyphLeft(cell.Width) && e.X < GlyphLeft(cell.Width) + FilterGlyphWidth)
             {
                 ActiveFilterPanel = column.FilterPanel;
                 if (FilterHeaderClick != null)
@@ -220,7 +232,7 @@ namespace DevComponents.DotNetBar.SuperGrid
                 e.Graphics.DrawImage(image, bounds.X + (bounds.Width - image.Width) / 2, bounds.Y + (bounds.Height - image.Height) / 2);
             if (ShowsFilterGlyph)
             {
-                Rectangle glyph = new Rectangle(bounds.Right - FilterGlyphWidth, bounds.Y + (bounds.Height - 10) / 2, 10, 10);
+                Rectangle glyph = new Rectangle(bounds.X + GlyphLeft(bounds.Width), bounds.Y + (bounds.Height - 10) / 2, 10, 10);
                 if (PrimaryGrid.ColumnHeader.FilterImage != null)
                     e.Graphics.DrawImage(PrimaryGrid.ColumnHeader.FilterImage, glyph);
                 else
