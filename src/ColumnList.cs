@@ -23,11 +23,7 @@ namespace SysDataGridView2
         public ColumnList(string pString_xmlpath)
         {
             _string_xmlpath = pString_xmlpath;
-            Text = "Column visibility";
-            StartPosition = FormStartPosition.CenterParent;
-            MinimizeBox = false;
-            MaximizeBox = false;
-            ClientSize = new Size(280, 320);
+            SysUtil.LayoutDialog(this, "Column visibility", new Size(280, 320), new EventHandler(btnOK_Click));
 
             DGV_COLUMN_LIST.Name = "DGV_COLUMN_LIST";
             DGV_COLUMN_LIST.SetBounds(12, 12, 256, 262);
@@ -37,22 +33,7 @@ namespace SysDataGridView2
             DGV_COLUMN_LIST.RowHeadersVisible = false;
             DGV_COLUMN_LIST.Columns.Add(new DataGridViewCheckBoxColumn { HeaderText = "", Width = 30 });
             DGV_COLUMN_LIST.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = "Column", ReadOnly = true, AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill });
-
-            Button btnOK = new Button();
-            btnOK.Name = "btnOK";
-            btnOK.Text = "OK";
-            btnOK.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            btnOK.SetBounds(112, 284, 75, 26);
-            btnOK.Click += new EventHandler(btnOK_Click);
-            Button btnCancel = new Button();
-            btnCancel.Name = "btnCancel";
-            btnCancel.Text = "Cancel";
-            btnCancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            btnCancel.SetBounds(193, 284, 75, 26);
-            btnCancel.Click += delegate { Close(); };
-            CancelButton = btnCancel;
-
-            Controls.AddRange(new Control[] { DGV_COLUMN_LIST, btnOK, btnCancel });
+            Controls.Add(DGV_COLUMN_LIST);
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using SysFramework.Tools.SysGridView2;
 
 namespace SysDataGridView2
 {
@@ -20,12 +21,8 @@ namespace SysDataGridView2
 
         public FrmDateTimePicker()
         {
-            Text = "Date filter";
+            SysUtil.LayoutDialog(this, "Date filter", new Size(260, 140), new EventHandler(btnOK_Click));
             FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            MinimizeBox = false;
-            MaximizeBox = false;
-            ClientSize = new Size(260, 140);
 
             dtpFrom.Name = "dtpFrom";
             dtpTo.Name = "dtpTo";
@@ -38,23 +35,10 @@ namespace SysDataGridView2
             chkFilter.Checked = true;
             chkFilter.SetBounds(70, 74, 170, 24);
 
-            Button btnOK = new Button();
-            btnOK.Name = "btnOK";
-            btnOK.Text = "OK";
-            btnOK.SetBounds(84, 104, 75, 26);
-            btnOK.Click += new EventHandler(btnOK_Click);
-            Button btnCancel = new Button();
-            btnCancel.Name = "btnCancel";
-            btnCancel.Text = "Cancel";
-            btnCancel.SetBounds(165, 104, 75, 26);
-            btnCancel.Click += delegate { Close(); };
-            AcceptButton = btnOK;
-            CancelButton = btnCancel;
-
             Controls.AddRange(new Control[] {
                 new Label { Text = "From", Location = new Point(12, 16), AutoSize = true }, dtpFrom,
                 new Label { Text = "To", Location = new Point(12, 48), AutoSize = true }, dtpTo,
-                chkFilter, btnOK, btnCancel });
+                chkFilter });
         }
 
         private void btnOK_Click(object sender, EventArgs e)

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using SysFramework.Tools.SysGridView2;
 
 namespace SysDataGridView2
 {
@@ -23,12 +24,8 @@ namespace SysDataGridView2
 
         public NumericFilter()
         {
-            Text = "Number filter";
+            SysUtil.LayoutDialog(this, "Number filter", new Size(260, 170), new EventHandler(btnOK_Click));
             FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            MinimizeBox = false;
-            MaximizeBox = false;
-            ClientSize = new Size(260, 170);
 
             cboOperator.Name = "cboOperator";
             cboOperator.DropDownStyle = ComboBoxStyle.DropDownList;
@@ -46,24 +43,11 @@ namespace SysDataGridView2
             chkFilter.Checked = true;
             chkFilter.SetBounds(70, 104, 170, 24);
 
-            Button btnOK = new Button();
-            btnOK.Name = "btnOK";
-            btnOK.Text = "OK";
-            btnOK.SetBounds(84, 134, 75, 26);
-            btnOK.Click += new EventHandler(btnOK_Click);
-            Button btnCancel = new Button();
-            btnCancel.Name = "btnCancel";
-            btnCancel.Text = "Cancel";
-            btnCancel.SetBounds(165, 134, 75, 26);
-            btnCancel.Click += delegate { Close(); };
-            AcceptButton = btnOK;
-            CancelButton = btnCancel;
-
             Controls.AddRange(new Control[] {
                 new Label { Text = "Operator", Location = new Point(12, 16), AutoSize = true }, cboOperator,
                 new Label { Text = "Value", Location = new Point(12, 48), AutoSize = true }, txtFirstValue,
                 new Label { Text = "And", Location = new Point(12, 80), AutoSize = true }, txtSecondValue,
-                chkFilter, btnOK, btnCancel });
+                chkFilter });
         }
 
         private void btnOK_Click(object sender, EventArgs e)

@@ -1930,10 +1930,10 @@ namespace SysFramework.Tools.SysGridView2
                                 ObjFilter.ListValue.AddRange(strFromToDateArray);
                                 ObjFilterList.Add(ObjFilter);
 
-                                // The same Filter instance is changed in place and added a second
-                                // time, so both list entries refer to one object and end up
-                                // holding the LESSTHANEQUALTO operator, the "to" value and a null
-                                // ListValue.
+                                // Filter is a struct, so the list holds a copy of the lower bound;
+                                // the same variable is then changed into the upper bound
+                                // (LESSTHANEQUALTO, the "to" value, a null ListValue) and added
+                                // as a second entry.
                                 ObjFilter.FieldName = ObjCol.Name;
                                 ObjFilter.Operator = SysFramework.Tools.SysGridView2.Enumerators.Operator.LESSTHANEQUALTO;
                                 ObjFilter.Value = "strftime('%Y-%m-%d %H:%M:%S','" + strFromToDateArray[1] + "')";
