@@ -168,7 +168,8 @@ namespace DevComponents.DotNetBar.SuperGrid
 
         private void View_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
         {
-            e.Cancel = e.RowIndex >= FilterRows || !BeginFilterEdit(PrimaryGrid.Columns[e.ColumnIndex]);
+            e.Cancel = e.RowIndex >= FilterRows || PrimaryGrid.Columns[e.ColumnIndex].FilterEditType == FilterEditType.CheckBox
+                || !BeginFilterEdit(PrimaryGrid.Columns[e.ColumnIndex]);
         }
 
         private void View_CellValuePushed(object sender, DataGridViewCellValueEventArgs e)
