@@ -512,11 +512,10 @@ namespace SysFramework.Tools.SysGridView2
 
                             }
                             break;
+                        default:
+                            continue;
                     }
 
-                    // Every DataTable column is given an index, including types the switch skips
-                    // (for example Decimal), so later indexes drift from the real grid column
-                    // positions whenever a type is skipped.
                     m_ColumnNameAndColIndex.Add(dtCol.ColumnName, colIntIndex);
                     colIntIndex++;
                 }

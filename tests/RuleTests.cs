@@ -70,6 +70,25 @@ namespace SysDataGridView2.Tests
             Assert.Equal(new[] { 0, 50, 50 }, retriever.Requests);
         }
 
+        [Fact]
+        public void AColumnOfATypeTheGridSkipsLeavesEachLaterValueInItsOwnColumn()
+        {
+            using (GridHost host = new GridHost())
+            {
+                host.Table.Columns.Add("Price", typeof(decimal)).SetOrdinal(0);
+                foreach (DataRow row in host.Table.Rows)
+                    row["Price"] = 5.0m;
+                host.Bind();
+
+                var cells = host.Grid.PrimaryGrid.VirtualRows[1].Cells;
+                Assert.Null(host.Grid.PrimaryGrid.Columns["Price"]);
+                Assert.Equal(2L, cells[GridHost.Id].Value);
+                Assert.Equal(false, cells[GridHost.Flagged].Value);
+                Assert.Equal("Subject 2", cells[GridHost.Subject].Value);
+                Assert.Equal(new DateTime(2020, 1, 2), cells[GridHost.Received].Value);
+            }
+        }
+
         static string MessageOf(Form box)
         {
             return (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
