@@ -13,7 +13,7 @@ namespace DevComponents.DotNetBar.SuperGrid
         private const int FilterGlyphWidth = 14;
         private static readonly Image EmptyImage = new Bitmap(1, 1);
         private int m_UpdateCount;
-        internal readonly DataGridView View = new DataGridView();
+        internal readonly DataGridView View = new FilterRowView();
 
         public SuperGridControl()
         {
@@ -243,6 +243,19 @@ namespace DevComponents.DotNetBar.SuperGrid
                         new Point(glyph.Left + 4, glyph.Bottom), new Point(glyph.Left + 4, glyph.Top + 5) });
             }
             e.Handled = true;
+        }
+    }
+
+    /// <summary>Enter in a filter cell (the only cells ever in edit mode) ends the edit there, as a
+    /// filter row's Enter does, instead of moving down to a row that the new filter may remove.</summary>
+    internal class FilterRowView : DataGridView
+    {
+        protected override bool ProcessDialogKey(Keys keyData)
+        {
+            if (keyData != Keys.Enter || !IsCurrentCellInEditMode)
+                return base.ProcessDialogKey(keyData);
+            EndEdit();
+            return true;
         }
     }
 }
