@@ -563,6 +563,7 @@ namespace SysFramework.Tools.SysGridView2
                     FrmDateTimePicker objDateTimeFilter = new FrmDateTimePicker();
 
                     objDateTimeFilter.ShowDialog();
+                    objDateTimeFilter.Dispose();
 
                     // Canceling the dialog returns before anything changes, so the existing filter
                     // and data stay as they are.
@@ -586,7 +587,7 @@ namespace SysFramework.Tools.SysGridView2
                         string m_FromDate = GetFormattedDate(objDateTimeFilter.m_FromDate, DateFormat);
                         string m_ToDate = GetFormattedDate(objDateTimeFilter.m_ToDate, DateFormat);
                         objFilterPanel.GridColumn.FilterValue = strFilterValue;
-                        objFilterPanel.GridColumn.FilterDisplayValue = "From " + m_FromDate + " To " + m_ToDate;
+                        objFilterPanel.GridColumn.FilterDisplayValue = strFilterValue == "" ? "" : "From " + m_FromDate + " To " + m_ToDate;
                     }
                     // The full filter list is rebuilt from every column, so filters already set on
                     // other columns are kept alongside this one.
@@ -612,6 +613,7 @@ namespace SysFramework.Tools.SysGridView2
                 {
                     NumericFilter objNumericFilter = new NumericFilter();
                     objNumericFilter.ShowDialog();
+                    objNumericFilter.Dispose();
 
                     if (objNumericFilter.Canceled)
                     {
@@ -634,11 +636,14 @@ namespace SysFramework.Tools.SysGridView2
                     objFilterParams.IsFilterApplied = true;
 
                 }
+                else
+                {
+                    // Other column types are filtered by the end-edit handler, so the current
+                    // filters and sort stay as they are while the user types.
+                    return;
+                }
 
-
-                // For column types other than DateTime, Boolean and Double, this stores an empty
-                // FilterParams and reloads, which drops the current sort and filters until the
-                // end-edit handler runs.
+                objFilterParams.Sort_Column = m_bindingParams.m_objFilterParams.Sort_Column;
                 m_bindingParams.m_objFilterParams = objFilterParams;
                 UpdateSysGridControl();
 
@@ -657,7 +662,9 @@ namespace SysFramework.Tools.SysGridView2
         {
             this.FilterEndEdit -= new EventHandler<GridFilterEndEditEventArgs>(this.superGrid_FilterEndEdit);
             this.FilterHeaderClick -= new EventHandler<GridFilterHeaderClickEventArgs>(this.superGrid_FilterHeaderClick);
+            this.ColumnHeaderClick -= new EventHandler<GridColumnHeaderClickEventArgs>(SysSuperGridControl_ColumnHeaderClick);
             this.LoadVirtualRow -= new EventHandler<GridVirtualRowEventArgs>(this.superGrid_LoadVirtualRow);
+            this.FilterBeginEdit -= new EventHandler<GridFilterBeginEditEventArgs>(SysDataGridView2_FilterBeginEdit);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -771,6 +778,11 @@ namespace SysFramework.Tools.SysGridView2
             catch (Exception Ex)
             {
                 m_objLogFile.LogError("SysDataGridView2", " --- object_contextmenu_event_coulmnvisibility ", Ex); 
+            }
+            finally
+            {
+                if (object_ColumnList != null)
+                    object_ColumnList.Dispose();
             }
         }
 
@@ -957,6 +969,7 @@ namespace SysFramework.Tools.SysGridView2
                     return;
                 }
 
+                objFilterParams.Sort_Column = m_bindingParams.m_objFilterParams.Sort_Column;
                 m_bindingParams.m_objFilterParams = objFilterParams;
                 UpdateSysGridControl();
 
@@ -990,6 +1003,7 @@ namespace SysFramework.Tools.SysGridView2
                     FrmDateTimePicker objDateTimeFilter = new FrmDateTimePicker();
 
                     objDateTimeFilter.ShowDialog();
+                    objDateTimeFilter.Dispose();
 
                     if (objDateTimeFilter.Canceled)
                     {
@@ -1007,7 +1021,7 @@ namespace SysFramework.Tools.SysGridView2
                         string m_FromDate = GetFormattedDate(objDateTimeFilter.m_FromDate, DateFormat);
                         string m_ToDate = GetFormattedDate(objDateTimeFilter.m_ToDate, DateFormat);
                         objFilterPanel.GridColumn.FilterValue = strFilterValue;
-                        objFilterPanel.GridColumn.FilterDisplayValue = "From " + m_FromDate + " To " + m_ToDate;
+                        objFilterPanel.GridColumn.FilterDisplayValue = strFilterValue == "" ? "" : "From " + m_FromDate + " To " + m_ToDate;
                     }
                     objFilterParams.FilterList = prepareFilter(Conjunction.AND);
 
@@ -1015,6 +1029,7 @@ namespace SysFramework.Tools.SysGridView2
 
                     objFilterParams.IsFilterApplied = true;
 
+                    objFilterParams.Sort_Column = m_bindingParams.m_objFilterParams.Sort_Column;
                     m_bindingParams.m_objFilterParams = objFilterParams;
                     UpdateSysGridControl();
                 }
@@ -1025,6 +1040,7 @@ namespace SysFramework.Tools.SysGridView2
 
                     objFilterParams.IsFilterApplied = true;
 
+                    objFilterParams.Sort_Column = m_bindingParams.m_objFilterParams.Sort_Column;
                     m_bindingParams.m_objFilterParams = objFilterParams;
                     UpdateSysGridControl();
                 }
@@ -1033,6 +1049,7 @@ namespace SysFramework.Tools.SysGridView2
                 {
                     NumericFilter objNumericFilter = new NumericFilter();
                     objNumericFilter.ShowDialog();
+                    objNumericFilter.Dispose();
 
                     if (objNumericFilter.Canceled)
                     {
@@ -1054,6 +1071,7 @@ namespace SysFramework.Tools.SysGridView2
                     this.Refresh();
                     objFilterParams.IsFilterApplied = true;
 
+                    objFilterParams.Sort_Column = m_bindingParams.m_objFilterParams.Sort_Column;
                     m_bindingParams.m_objFilterParams = objFilterParams;
                     UpdateSysGridControl();
                 }
@@ -1451,10 +1469,8 @@ namespace SysFramework.Tools.SysGridView2
                     }
                     else
                     {
-                        // This branch wires up the records and count events but not the columns
-                        // event, so SetColumnsOfGridView(null) gets no columns from a retriever
-                        // created here.
                         m_retriever = new DataRetriever();
+                        m_retriever.event_GetColumnsOfTable += new DataRetriever.GetColumnsOfTableDelegate(m_retriever_event_GetColumnsOfTable);
                         m_retriever.event_GetRecordsOfTable += new DataRetriever.GetRecordsDelegate(m_retriever_event_GetRecordsOfTable);
                         m_retriever.event_GetRowsCountOfTable += new DataRetriever.GetRowsCountOfTableDelegate(m_retriever_event_GetRowsCountOfTable);
 

@@ -76,12 +76,19 @@ namespace SysDataGridView2.Tests
         {
             using (GridHost host = new GridHost().Bind())
             {
+                host.HeaderClick(GridHost.Subject);
                 host.TypeFilter(GridHost.Subject, " port ");
 
                 Filter filter = Assert.Single(host.Filters);
                 Assert.Equal("Subject", filter.FieldName);
                 Assert.Equal(Operator.LIKE, filter.Operator);
                 Assert.Equal("port", filter.Value);
+                Assert.Equal("Subject", host.LastParams.m_objFilterParams.Sort_Column.ColumnName);
+
+                int counts = host.CountRequests;
+                host.FilterCellClick(GridHost.Subject);
+                Assert.Equal(counts, host.CountRequests);
+                Assert.Single(host.Grid.GetGridFilters().FilterList);
             }
         }
 
@@ -229,6 +236,15 @@ namespace SysDataGridView2.Tests
                 host.FilterCellClick(GridHost.Flagged);
                 Assert.Equal(1 + 6, host.View.RowCount);
                 Assert.Equal(0, host.CountRequests + host.PageRequests.Count);
+            }
+            string log = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ExceptionLog.txt");
+            using (GridHost host = new GridHost().Bind())
+            {
+                host.Grid.GridMode = Mode.IN_MEMORY;
+                host.Grid.SetVirtualDataSource(host.Table);
+                File.Delete(log);
+                host.HeaderClick(GridHost.Subject);
+                Assert.False(File.Exists(log));
             }
         }
 
