@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using SysFramework.Tools.SysGridView2.Enumerators;
 using SysFramework.Tools.SysGridView2.Model;
 using Xunit;
 
@@ -87,6 +88,21 @@ namespace SysDataGridView2.Tests
                 Assert.Equal("Subject 2", cells[GridHost.Subject].Value);
                 Assert.Equal(new DateTime(2020, 1, 2), cells[GridHost.Received].Value);
             }
+        }
+
+        [Fact]
+        public void TheRetrieversWhereClauseTakesOnePageAndWritesListsAndNullsAndFailsOnAFilterItCannotWrite()
+        {
+            DataRetriever retriever = (DataRetriever)Activator.CreateInstance(typeof(DataRetriever), true);
+            Assert.Equal("ROWID > 50 AND ROWID <= 100", retriever.prepareFilter(50, 50, new List<Filter>(), null));
+
+            List<Filter> filters = new List<Filter> {
+                new Filter { FieldName = "Subject", Operator = Operator.IN, ListValue = new List<string> { "a", "b'c" } },
+                new Filter { FieldName = "Picture", Operator = Operator.EQUALTO } };
+            Assert.Equal("Subject  IN  ('a','b''c') AND Picture Is null AND ROWID > 0 AND ROWID <= 50", retriever.prepareFilter(0, 50, filters, null));
+
+            filters.Add(new Filter { Operator = Operator.EQUALTO, Value = 1 });
+            Assert.Throws<NullReferenceException>(() => retriever.prepareFilter(0, 50, filters, null));
         }
 
         static string MessageOf(Form box)

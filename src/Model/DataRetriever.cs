@@ -133,6 +133,7 @@ namespace SysFramework.Tools.SysGridView2.Model
             catch (Exception ex)
             {
                 m_objLogFile.LogError("DataRetriever", methodName, ex);
+                throw;
             }
         }
 
@@ -155,6 +156,7 @@ namespace SysFramework.Tools.SysGridView2.Model
             catch (Exception ex)
             {
                 m_objLogFile.LogError("DataRetriever", methodName, ex);
+                throw;
             }
         }
 
@@ -173,6 +175,7 @@ namespace SysFramework.Tools.SysGridView2.Model
             catch (Exception ex)
             {
                 m_objLogFile.LogError("DataRetriever", methodName, ex);
+                throw;
             }
         }
 
@@ -307,7 +310,7 @@ namespace SysFramework.Tools.SysGridView2.Model
             {
                 Filter p_objFilter = new Filter();
                 p_objFilter.FieldName = "ROWID";
-                p_objFilter.Operator = Enumerators.Operator.GREATERTHANEQUALTO;
+                p_objFilter.Operator = Enumerators.Operator.GREATERTHAN;
                 p_objFilter.Value = lowerPageBoundary;
                 p_objFilter.Conjunction = Conjunction.AND;
                 p_objList.Add(p_objFilter);
@@ -349,6 +352,7 @@ namespace SysFramework.Tools.SysGridView2.Model
             }
             catch (Exception ex)
             {
+                throw;
             }
             
             return query;
@@ -360,7 +364,7 @@ namespace SysFramework.Tools.SysGridView2.Model
         /// <param name="query">where clause built so far</param>
         private void addFilterToQuery(Filter filter, ref string query)
         {
-            List<string> objListFilters = null;
+            List<string> objListFilters = filter.ListValue;
 
             try
             {
@@ -400,7 +404,7 @@ namespace SysFramework.Tools.SysGridView2.Model
                     }
                     else if (filter.Value == null)
                     {
-                        value = "'" + value + "'";
+                        value = "null";
                     }
                     else if (filter.Value.ToString().Contains("'"))
                     {
@@ -458,7 +462,7 @@ namespace SysFramework.Tools.SysGridView2.Model
                 }
                 catch (Exception ex)
                 {
-
+                    throw;
                 }
             }
             catch (Exception ex)
