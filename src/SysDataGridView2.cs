@@ -1232,7 +1232,7 @@ namespace SysFramework.Tools.SysGridView2
 
                 // With no source bound, every row comes back null and AddRowObject then leaves its
                 // cells empty.
-                dRow = m_bindingParams.m_obj_Source == null ? null : memoryCache.RetrieveRow(((GridRow)oRow).Index, m_bindingParams);
+                dRow = m_bindingParams.m_obj_Source == null ? null : memoryCache.RetrieveRow(oRow.Index, m_bindingParams);
 
             }
 
@@ -1256,7 +1256,7 @@ namespace SysFramework.Tools.SysGridView2
                 {
                     // RetrieveRow is called twice when the row exists; a cache page miss can
                     // trigger two fetches.
-                    dtRow = memoryCache.RetrieveRow(((GridRow)oRow).Index, m_bindingParams) == null ? null : memoryCache.RetrieveRow(((GridRow)oRow).Index, m_bindingParams);
+                    dtRow = memoryCache.RetrieveRow(oRow.Index, m_bindingParams) == null ? null : memoryCache.RetrieveRow(oRow.Index, m_bindingParams);
 
                     if (event_AddRowsToGridView != null)
                     {
@@ -1292,7 +1292,7 @@ namespace SysFramework.Tools.SysGridView2
                 if (p_dataRow != null)
                 {
                     int colIntIndex = -1;
-                    int intRowIndex = ((GridRow)oRow).Index;
+                    int intRowIndex = oRow.Index;
 
                     foreach (DataColumn dc in p_dataRow.Table.Columns)
                     {
@@ -1323,11 +1323,11 @@ namespace SysFramework.Tools.SysGridView2
                                         // GetImageFromByteArray return null, so the cell is shown
                                         // empty.
                                         oImage = GetImageFromByteArray((byte[])p_dataRow[dc]);
-                                        ((GridRow)oRow).Cells[colIntIndex].Value = oImage;
+                                        oRow.Cells[colIntIndex].Value = oImage;
                                     }
                                     else
                                     {
-                                        ((GridRow)oRow).Cells[colIntIndex].Value = p_dataRow[dc];
+                                        oRow.Cells[colIntIndex].Value = p_dataRow[dc];
                                     }
                                     break;
 
@@ -1335,11 +1335,11 @@ namespace SysFramework.Tools.SysGridView2
                                     if (p_dataRow[dc] != DBNull.Value && p_dataRow[dc] != null)
                                     {
                                         oImage = GetImageFromByteArray((byte[])p_dataRow[dc]);
-                                        ((GridRow)oRow).Cells[colIntIndex].Value = oImage;
+                                        oRow.Cells[colIntIndex].Value = oImage;
                                     }
                                     else
                                     {
-                                        ((GridRow)oRow).Cells[colIntIndex].Value = p_dataRow[dc];
+                                        oRow.Cells[colIntIndex].Value = p_dataRow[dc];
                                     }
                                     break;
 
@@ -1350,21 +1350,21 @@ namespace SysFramework.Tools.SysGridView2
                                     {
                                         if (Convert.ToBoolean(p_dataRow[dc]))
                                         {
-                                            ((GridRow)oRow).Cells[colIntIndex].Value = true;
+                                            oRow.Cells[colIntIndex].Value = true;
                                         }
                                         else
                                         {
-                                            ((GridRow)oRow).Cells[colIntIndex].Value = false;
+                                            oRow.Cells[colIntIndex].Value = false;
                                         }
                                     }
                                     else
                                     {
-                                        ((GridRow)oRow).Cells[colIntIndex].Value = false;
+                                        oRow.Cells[colIntIndex].Value = false;
                                     }
                                     break;
 
                                 default:
-                                    ((GridRow)oRow).Cells[colIntIndex].Value = p_dataRow[dc];
+                                    oRow.Cells[colIntIndex].Value = p_dataRow[dc];
                                     break;
                             }
                         }
@@ -1914,7 +1914,7 @@ namespace SysFramework.Tools.SysGridView2
                 {
 
                     ObjFilter = new Filter();
-                    string strColumnType = ObjCol.DataType.Name.ToString().ToUpper();
+                    string strColumnType = ObjCol.DataType.Name.ToUpper();
                     switch (strColumnType)
                     {
                         case "STRING":
