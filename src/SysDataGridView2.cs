@@ -439,7 +439,7 @@ namespace SysFramework.Tools.SysGridView2
         [MethodImpl(MethodImplOptions.NoInlining)]
         DataColumnCollection m_retriever_event_GetColumnsOfTable()
         {
-            DataColumnCollection dt_Columns = null; ;
+            DataColumnCollection dt_Columns = null;
             try
             {
                 if (event_GetColumnsOfTable != null)
@@ -956,9 +956,7 @@ namespace SysFramework.Tools.SysGridView2
                     return;
                 }
 
-                // The new empty list is replaced at once by the filters rebuilt from every
-                // column's FilterValue.
-                objFilterParams.FilterList = new List<Filter>();
+                // The filters are rebuilt from every column's FilterValue.
                 objFilterParams.FilterList = prepareFilter(Conjunction.AND);
 
                 // Date and number columns return early because their filters are applied by the
@@ -1189,7 +1187,6 @@ namespace SysFramework.Tools.SysGridView2
 
             try
             {
-                GridPanel panelMX = e.GridPanel;
                 dtRow = GetRowNeeded(e.GridRow);
 
                 if (event_AddRowsToGridView != null)
@@ -1223,8 +1220,6 @@ namespace SysFramework.Tools.SysGridView2
         [MethodImpl(MethodImplOptions.NoInlining)]
         public DataRow GetRowNeeded(GridRow p_gdrow)
         {
-            GridRow oRow = p_gdrow;
-
             DataRow dRow = null;
 
             try
@@ -1232,7 +1227,7 @@ namespace SysFramework.Tools.SysGridView2
 
                 // With no source bound, every row comes back null and AddRowObject then leaves its
                 // cells empty.
-                dRow = m_bindingParams.m_obj_Source == null ? null : memoryCache.RetrieveRow(oRow.Index, m_bindingParams);
+                dRow = m_bindingParams.m_obj_Source == null ? null : memoryCache.RetrieveRow(p_gdrow.Index, m_bindingParams);
 
             }
 
@@ -1286,19 +1281,15 @@ namespace SysFramework.Tools.SysGridView2
             try
             {
                 GridRow oRow = e.GridRow;
-                GridPanel panelMX = e.GridPanel;
 
-                int count = -1;
                 if (p_dataRow != null)
                 {
                     int colIntIndex = -1;
-                    int intRowIndex = oRow.Index;
 
                     foreach (DataColumn dc in p_dataRow.Table.Columns)
                     {
                         try
                         {
-                            count++;
                             // Only DataTable columns registered by SetColumnsOfGrid are copied
                             // into the grid; the stored index gives the cell position, so the grid
                             // columns must be added in the same order the dictionary was filled.

@@ -40,8 +40,6 @@ namespace SysFramework.Tools.SysGridView2.Model
         {
             get
             {
-                string methodName = string.Empty;
-
                 try
                 {
                     if (rowCountValue == -1)
@@ -346,7 +344,7 @@ namespace SysFramework.Tools.SysGridView2.Model
                 }
                 if (p_Order != null)
                 {
-                    query = query + "" + " Order by " + p_Order.ColumnName + " " + p_Order.sortorder;
+                    query = query + " Order by " + p_Order.ColumnName + " " + p_Order.sortorder;
                 }
 
             }
@@ -364,8 +362,6 @@ namespace SysFramework.Tools.SysGridView2.Model
         /// <param name="query">where clause built so far</param>
         private void addFilterToQuery(Filter filter, ref string query)
         {
-            List<string> objListFilters = filter.ListValue;
-
             try
             {
                 if (!string.IsNullOrEmpty(query))
@@ -374,16 +370,13 @@ namespace SysFramework.Tools.SysGridView2.Model
                 }
                 try
                 {
-                    string tempQuery = null;
-
-
-                    tempQuery = tempQuery + filter.FieldName + " ";
+                    string tempQuery = filter.FieldName + " ";
                     string value = null;
                     if (filter.Operator == Operator.IN)
                     {
                         bool isFirstValue = true;
                         value = " (";
-                        foreach (string strIN in objListFilters)
+                        foreach (string strIN in filter.ListValue)
                         {
                             if (!isFirstValue)
                             {

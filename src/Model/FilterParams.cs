@@ -24,7 +24,6 @@ namespace SysFramework.Tools.SysGridView2.Model
         public SortColumns()
         {
             ColumnName = string.Empty;
-            ColumnName = string.Empty;
             sortorder = Enumerators.SortOrder.asc;
         }
         public string ColumnName;
