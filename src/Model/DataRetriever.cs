@@ -179,12 +179,12 @@ namespace SysFramework.Tools.SysGridView2.Model
 
         public DataTable SupplyPageOfData(int lowerPageBoundary, int rowsPerPage,FilterParams p_Filterparams)
         {
-            string methodName = string.Empty;
+            string query = string.Empty;
             DataTable rtnDataTable =null;
 
             try
             {
-                methodName = CreateSqlQuery(lowerPageBoundary, rowsPerPage, p_Filterparams);
+                query = CreateSqlQuery(lowerPageBoundary, rowsPerPage, p_Filterparams);
             }
             catch (Exception ex)
             {
@@ -303,27 +303,27 @@ namespace SysFramework.Tools.SysGridView2.Model
         }
         private List<Filter> GetCacheFilters(int lowerPageBoundary, int rowsPerPage)
         {
-            List<Filter> p_objList = new List<Filter>();
+            List<Filter> objFilterList = new List<Filter>();
             try
             {
-                Filter p_objFilter = new Filter();
-                p_objFilter.FieldName = "ROWID";
-                p_objFilter.Operator = Enumerators.Operator.GREATERTHAN;
-                p_objFilter.Value = lowerPageBoundary;
-                p_objFilter.Conjunction = Conjunction.AND;
-                p_objList.Add(p_objFilter);
+                Filter objFilter = new Filter();
+                objFilter.FieldName = "ROWID";
+                objFilter.Operator = Enumerators.Operator.GREATERTHAN;
+                objFilter.Value = lowerPageBoundary;
+                objFilter.Conjunction = Conjunction.AND;
+                objFilterList.Add(objFilter);
 
-                p_objFilter.FieldName = "ROWID";
-                p_objFilter.Operator = Enumerators.Operator.LESSTHANEQUALTO;
-                p_objFilter.Value = lowerPageBoundary + rowsPerPage;
-                p_objList.Add(p_objFilter);
+                objFilter.FieldName = "ROWID";
+                objFilter.Operator = Enumerators.Operator.LESSTHANEQUALTO;
+                objFilter.Value = lowerPageBoundary + rowsPerPage;
+                objFilterList.Add(objFilter);
 
             }
             catch (Exception ex)
             {
                 throw ex;
             }
-            return p_objList;
+            return objFilterList;
         }
         public string prepareFilter(int lowerpageBoundry, int rowsperpage, List<Filter> filters, SortColumns p_Order)
         {
