@@ -584,10 +584,10 @@ namespace SysFramework.Tools.SysGridView2
 
 
                         strFilterValue = prepareDateFilter(objFilterPanel.GridColumn.Name, objDateTimeFilter.m_FromDate, objDateTimeFilter.m_ToDate);
-                        string m_FromDate = GetFormattedDate(objDateTimeFilter.m_FromDate, DateFormat);
-                        string m_ToDate = GetFormattedDate(objDateTimeFilter.m_ToDate, DateFormat);
+                        string strFromDate = GetFormattedDate(objDateTimeFilter.m_FromDate, DateFormat);
+                        string strToDate = GetFormattedDate(objDateTimeFilter.m_ToDate, DateFormat);
                         objFilterPanel.GridColumn.FilterValue = strFilterValue;
-                        objFilterPanel.GridColumn.FilterDisplayValue = strFilterValue == "" ? "" : "From " + m_FromDate + " To " + m_ToDate;
+                        objFilterPanel.GridColumn.FilterDisplayValue = strFilterValue == "" ? "" : "From " + strFromDate + " To " + strToDate;
                     }
                     // The full filter list is rebuilt from every column, so filters already set on
                     // other columns are kept alongside this one.
@@ -949,9 +949,9 @@ namespace SysFramework.Tools.SysGridView2
 
             try
             {
-                SuperGridControl panelMX = (SuperGridControl)sender;
+                SuperGridControl superGrid = (SuperGridControl)sender;
 
-                if (panelMX.ActiveFilterPanel == null)
+                if (superGrid.ActiveFilterPanel == null)
                 {
                     return;
                 }
@@ -962,7 +962,7 @@ namespace SysFramework.Tools.SysGridView2
                 // Date and number columns return early because their filters are applied by the
                 // picker dialogs in the begin-edit and header-click handlers, which avoids a
                 // second reload.
-                if (panelMX.ActiveFilterPanel.GridColumn.DataType.Name.ToLower() == "datetime" || panelMX.ActiveFilterPanel.GridColumn.DataType.Name.ToLower() == "double")
+                if (superGrid.ActiveFilterPanel.GridColumn.DataType.Name.ToLower() == "datetime" || superGrid.ActiveFilterPanel.GridColumn.DataType.Name.ToLower() == "double")
                 {
                     return;
                 }
@@ -987,16 +987,16 @@ namespace SysFramework.Tools.SysGridView2
 
             try
             {
-                SuperGridControl panelMX = (SuperGridControl)sender;
+                SuperGridControl superGrid = (SuperGridControl)sender;
 
-                if (panelMX.ActiveFilterPanel == null)
+                if (superGrid.ActiveFilterPanel == null)
                 {
                     return;
                 }
 
-                FilterPanel objFilterPanel = panelMX.ActiveFilterPanel;
+                FilterPanel objFilterPanel = superGrid.ActiveFilterPanel;
                 objFilterParams.FilterList = new List<Filter>();
-                if (panelMX.ActiveFilterPanel.GridColumn.DataType.Name.ToLower() == "datetime")
+                if (superGrid.ActiveFilterPanel.GridColumn.DataType.Name.ToLower() == "datetime")
                 {
                     FrmDateTimePicker objDateTimeFilter = new FrmDateTimePicker();
 
@@ -1016,10 +1016,10 @@ namespace SysFramework.Tools.SysGridView2
                     else
                     {
                         strFilterValue = prepareDateFilter(objFilterPanel.GridColumn.Name, objDateTimeFilter.m_FromDate, objDateTimeFilter.m_ToDate);
-                        string m_FromDate = GetFormattedDate(objDateTimeFilter.m_FromDate, DateFormat);
-                        string m_ToDate = GetFormattedDate(objDateTimeFilter.m_ToDate, DateFormat);
+                        string strFromDate = GetFormattedDate(objDateTimeFilter.m_FromDate, DateFormat);
+                        string strToDate = GetFormattedDate(objDateTimeFilter.m_ToDate, DateFormat);
                         objFilterPanel.GridColumn.FilterValue = strFilterValue;
-                        objFilterPanel.GridColumn.FilterDisplayValue = strFilterValue == "" ? "" : "From " + m_FromDate + " To " + m_ToDate;
+                        objFilterPanel.GridColumn.FilterDisplayValue = strFilterValue == "" ? "" : "From " + strFromDate + " To " + strToDate;
                     }
                     objFilterParams.FilterList = prepareFilter(Conjunction.AND);
 
@@ -1031,10 +1031,10 @@ namespace SysFramework.Tools.SysGridView2
                     m_bindingParams.m_objFilterParams = objFilterParams;
                     UpdateSysGridControl();
                 }
-                else if (panelMX.ActiveFilterPanel.GridColumn.DataType.Name.ToLower() == "boolean")
+                else if (superGrid.ActiveFilterPanel.GridColumn.DataType.Name.ToLower() == "boolean")
                 {
-                    if (panelMX.ActiveFilterPanel != null)
-                        objFilterParams.FilterList.Add(prepareFilter(panelMX.ActiveFilterPanel.GridColumn));
+                    if (superGrid.ActiveFilterPanel != null)
+                        objFilterParams.FilterList.Add(prepareFilter(superGrid.ActiveFilterPanel.GridColumn));
 
                     objFilterParams.IsFilterApplied = true;
 
@@ -1043,7 +1043,7 @@ namespace SysFramework.Tools.SysGridView2
                     UpdateSysGridControl();
                 }
 
-                else if (panelMX.ActiveFilterPanel.GridColumn.DataType.Name.ToLower() == "double")
+                else if (superGrid.ActiveFilterPanel.GridColumn.DataType.Name.ToLower() == "double")
                 {
                     NumericFilter objNumericFilter = new NumericFilter();
                     objNumericFilter.ShowDialog();
@@ -1128,43 +1128,43 @@ namespace SysFramework.Tools.SysGridView2
 
             string strFilterList = string.Empty;
             DateTime dtToDate;
-            string m_From_Date = string.Empty;
-            string m_To_Date = string.Empty;
+            string strFromDate = string.Empty;
+            string strToDate = string.Empty;
 
             try
             {
 
-                m_From_Date = GetFormattedDate(FromDate, DateFormat);
-                m_To_Date = GetFormattedDate(ToDate, DateFormat);
+                strFromDate = GetFormattedDate(FromDate, DateFormat);
+                strToDate = GetFormattedDate(ToDate, DateFormat);
                 // Invalid input (from after to, or either date in the future) shows an alert and
                 // returns an empty string, which the column then stores as an empty FilterValue,
                 // so no date filter is applied.
-                if (ValidateDates(m_From_Date, m_To_Date, DateFormat))
+                if (ValidateDates(strFromDate, strToDate, DateFormat))
                 {
                     // Both branches build the same range, so a single-day selection also covers
                     // that whole day; for example 2020-05-01 to 2020-05-01 becomes "2020-05-01
                     // 00:00:00,2020-05-01 23:59:59", assuming the picker returns midnight.
-                    if (string.Compare(m_From_Date, m_To_Date) != 0)
+                    if (string.Compare(strFromDate, strToDate) != 0)
                     {
-                        dtToDate = Convert.ToDateTime(m_To_Date);
+                        dtToDate = Convert.ToDateTime(strToDate);
                         // Adding 23h 59m 59s to the upper date makes the range include the whole
                         // last day, provided the parsed date starts at midnight.
                         dtToDate = dtToDate.AddHours(23);
                         dtToDate = dtToDate.AddMinutes(59);
                         dtToDate = dtToDate.AddSeconds(59);
-                        m_To_Date = GetFormattedDate(dtToDate.ToString(), DateFormat);
+                        strToDate = GetFormattedDate(dtToDate.ToString(), DateFormat);
 
-                        strFilterList = m_From_Date + "," + m_To_Date;
+                        strFilterList = strFromDate + "," + strToDate;
                     }
                     else
                     {
-                        dtToDate = Convert.ToDateTime(m_To_Date);
+                        dtToDate = Convert.ToDateTime(strToDate);
                         dtToDate = dtToDate.AddHours(23);
                         dtToDate = dtToDate.AddMinutes(59);
                         dtToDate = dtToDate.AddSeconds(59);
-                        m_To_Date = GetFormattedDate(dtToDate.ToString(), DateFormat);
+                        strToDate = GetFormattedDate(dtToDate.ToString(), DateFormat);
 
-                        strFilterList = m_From_Date + "," + m_To_Date;
+                        strFilterList = strFromDate + "," + strToDate;
                     }
                 }
                 else
@@ -1845,16 +1845,16 @@ namespace SysFramework.Tools.SysGridView2
         [MethodImpl(MethodImplOptions.NoInlining)]
         private Filter prepareFilter(GridColumn gridColumn)
         {
-            Filter objFilterList = new Filter();
+            Filter objFilter = new Filter();
             try
             {
                 switch (gridColumn.DataType.Name)
                 {
                     case "String":
-                        objFilterList.FieldName = gridColumn.Name;
-                        objFilterList.Operator = SysFramework.Tools.SysGridView2.Enumerators.Operator.LIKE;
-                        objFilterList.Value = gridColumn.FilterValue;
-                        objFilterList.Conjunction = SysFramework.Tools.SysGridView2.Enumerators.Conjunction.AND;
+                        objFilter.FieldName = gridColumn.Name;
+                        objFilter.Operator = SysFramework.Tools.SysGridView2.Enumerators.Operator.LIKE;
+                        objFilter.Value = gridColumn.FilterValue;
+                        objFilter.Conjunction = SysFramework.Tools.SysGridView2.Enumerators.Conjunction.AND;
                         break;
 
                     case "Boolean":
@@ -1862,20 +1862,20 @@ namespace SysFramework.Tools.SysGridView2
                         // "Unchecked"; any other value returns a Filter with no field name set.
                         if (gridColumn.FilterValue != null && gridColumn.FilterValue.ToString() == "Checked")
                         {
-                            objFilterList.FieldName = gridColumn.Name;
-                            objFilterList.Operator = SysFramework.Tools.SysGridView2.Enumerators.Operator.EQUALTO;
+                            objFilter.FieldName = gridColumn.Name;
+                            objFilter.Operator = SysFramework.Tools.SysGridView2.Enumerators.Operator.EQUALTO;
                             // The Boolean value here carries its own comparison text (" = 1" or "
                             // = 0"), unlike the list-building overload, which uses " = true " and
                             // " = false ".
-                            objFilterList.Value = " = 1";
-                            objFilterList.Conjunction = SysFramework.Tools.SysGridView2.Enumerators.Conjunction.AND;
+                            objFilter.Value = " = 1";
+                            objFilter.Conjunction = SysFramework.Tools.SysGridView2.Enumerators.Conjunction.AND;
                         }
                         else if (gridColumn.FilterValue != null && gridColumn.FilterValue.ToString() == "Unchecked")
                         {
-                            objFilterList.FieldName = gridColumn.Name;
-                            objFilterList.Operator = SysFramework.Tools.SysGridView2.Enumerators.Operator.EQUALTO;
-                            objFilterList.Value = " = 0";
-                            objFilterList.Conjunction = SysFramework.Tools.SysGridView2.Enumerators.Conjunction.AND;
+                            objFilter.FieldName = gridColumn.Name;
+                            objFilter.Operator = SysFramework.Tools.SysGridView2.Enumerators.Operator.EQUALTO;
+                            objFilter.Value = " = 0";
+                            objFilter.Conjunction = SysFramework.Tools.SysGridView2.Enumerators.Conjunction.AND;
                         }
                         break;
 
@@ -1890,7 +1890,7 @@ namespace SysFramework.Tools.SysGridView2
             {
                 throw Ex;
             }
-            return objFilterList;
+            return objFilter;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -2059,19 +2059,19 @@ namespace SysFramework.Tools.SysGridView2
         [MethodImpl(MethodImplOptions.NoInlining)]
         private List<Filter> PrepareDateFilter(DateFilterParams p_FilterParams)
         {
-            string m_From_Date = string.Empty;
-            string m_To_Date = string.Empty;
+            string strFromDate = string.Empty;
+            string strToDate = string.Empty;
             List<Filter> ObjFilterList = new List<Filter>();
                
             try
             {
                 // These dates are formatted as date only, but ValidateDates checks them against
                 // the instance DateFormat.
-                m_From_Date =GetFormattedDate(p_FilterParams.From_Date, "yyyy-MM-dd");
-                m_To_Date = GetFormattedDate(p_FilterParams.To_Date, "yyyy-MM-dd");
-                if (ValidateDates(m_From_Date, m_To_Date, DateFormat))
+                strFromDate =GetFormattedDate(p_FilterParams.From_Date, "yyyy-MM-dd");
+                strToDate = GetFormattedDate(p_FilterParams.To_Date, "yyyy-MM-dd");
+                if (ValidateDates(strFromDate, strToDate, DateFormat))
                 {
-                    if (string.Compare(m_From_Date, m_To_Date) != 0)
+                    if (string.Compare(strFromDate, strToDate) != 0)
                     {
                         Filter ObjFilter;
                         ObjFilter = new Filter();
@@ -2079,7 +2079,7 @@ namespace SysFramework.Tools.SysGridView2
                         // plain values for a query built by the host.
                         ObjFilter.FieldName = "strftime(" + p_FilterParams.ColumnName + ")";
                         ObjFilter.Operator = SysFramework.Tools.SysGridView2.Enumerators.Operator.GREATERTHANEQUALTO;
-                        ObjFilter.Value = m_From_Date;
+                        ObjFilter.Value = strFromDate;
                         ObjFilter.Conjunction = Conjunction.AND;
                         ObjFilterList.Add(ObjFilter);
 
@@ -2087,7 +2087,7 @@ namespace SysFramework.Tools.SysGridView2
                          ObjFilter = new Filter();
                         ObjFilter.FieldName = "strftime(" + p_FilterParams.ColumnName + ")";
                         ObjFilter.Operator = SysFramework.Tools.SysGridView2.Enumerators.Operator.LESSTHANEQUALTO;
-                        ObjFilter.Value = m_To_Date;
+                        ObjFilter.Value = strToDate;
                         ObjFilter.Conjunction = Conjunction.AND;
 
                         ObjFilterList.Add(ObjFilter);
