@@ -1852,9 +1852,9 @@ namespace SysFramework.Tools.SysGridView2
                 {
                     case "String":
                         objFilter.FieldName = gridColumn.Name;
-                        objFilter.Operator = SysFramework.Tools.SysGridView2.Enumerators.Operator.LIKE;
+                        objFilter.Operator = Operator.LIKE;
                         objFilter.Value = gridColumn.FilterValue;
-                        objFilter.Conjunction = SysFramework.Tools.SysGridView2.Enumerators.Conjunction.AND;
+                        objFilter.Conjunction = Conjunction.AND;
                         break;
 
                     case "Boolean":
@@ -1863,19 +1863,19 @@ namespace SysFramework.Tools.SysGridView2
                         if (gridColumn.FilterValue != null && gridColumn.FilterValue.ToString() == "Checked")
                         {
                             objFilter.FieldName = gridColumn.Name;
-                            objFilter.Operator = SysFramework.Tools.SysGridView2.Enumerators.Operator.EQUALTO;
+                            objFilter.Operator = Operator.EQUALTO;
                             // The Boolean value here carries its own comparison text (" = 1" or "
                             // = 0"), unlike the list-building overload, which uses " = true " and
                             // " = false ".
                             objFilter.Value = " = 1";
-                            objFilter.Conjunction = SysFramework.Tools.SysGridView2.Enumerators.Conjunction.AND;
+                            objFilter.Conjunction = Conjunction.AND;
                         }
                         else if (gridColumn.FilterValue != null && gridColumn.FilterValue.ToString() == "Unchecked")
                         {
                             objFilter.FieldName = gridColumn.Name;
-                            objFilter.Operator = SysFramework.Tools.SysGridView2.Enumerators.Operator.EQUALTO;
+                            objFilter.Operator = Operator.EQUALTO;
                             objFilter.Value = " = 0";
-                            objFilter.Conjunction = SysFramework.Tools.SysGridView2.Enumerators.Conjunction.AND;
+                            objFilter.Conjunction = Conjunction.AND;
                         }
                         break;
 
@@ -1912,7 +1912,7 @@ namespace SysFramework.Tools.SysGridView2
                             if (ObjCol.FilterValue != null && !String.IsNullOrEmpty(ObjCol.FilterValue.ToString()))
                             {
                                 ObjFilter.FieldName = ObjCol.Name;
-                                ObjFilter.Operator = SysFramework.Tools.SysGridView2.Enumerators.Operator.LIKE;
+                                ObjFilter.Operator = Operator.LIKE;
                                 ObjFilter.Value = ObjCol.FilterValue.ToString().Trim();
                                 ObjFilter.Conjunction = p_defConjunction;
                                 ObjFilterList.Add(ObjFilter);
@@ -1924,7 +1924,7 @@ namespace SysFramework.Tools.SysGridView2
                             {
                                 string[] strFromToDateArray = ObjCol.FilterValue.ToString().Split(',');
                                 ObjFilter.FieldName = ObjCol.Name;
-                                ObjFilter.Operator = SysFramework.Tools.SysGridView2.Enumerators.Operator.GREATERTHANEQUALTO;
+                                ObjFilter.Operator = Operator.GREATERTHANEQUALTO;
                                 // Each DATETIME FilterValue is "from,to" as built by
                                 // prepareDateFilter, so index 0 is the lower bound and index 1 the
                                 // upper; a value without a comma throws here and the outer catch
@@ -1941,7 +1941,7 @@ namespace SysFramework.Tools.SysGridView2
                                 // (LESSTHANEQUALTO, the "to" value, a null ListValue) and added
                                 // as a second entry.
                                 ObjFilter.FieldName = ObjCol.Name;
-                                ObjFilter.Operator = SysFramework.Tools.SysGridView2.Enumerators.Operator.LESSTHANEQUALTO;
+                                ObjFilter.Operator = Operator.LESSTHANEQUALTO;
                                 ObjFilter.Value = "strftime('%Y-%m-%d %H:%M:%S','" + strFromToDateArray[1] + "')";
                                 ObjFilter.Conjunction = p_defConjunction;
                                 ObjFilter.ListValue = null;
@@ -1953,7 +1953,7 @@ namespace SysFramework.Tools.SysGridView2
                             if (ObjCol.FilterValue != null && !String.IsNullOrEmpty(ObjCol.FilterValue.ToString()))
                             {
                                 ObjFilter.FieldName = ObjCol.Name;
-                                ObjFilter.Operator = SysFramework.Tools.SysGridView2.Enumerators.Operator.EQUALTO;
+                                ObjFilter.Operator = Operator.EQUALTO;
                                 if (ObjCol.FilterValue.ToString().ToUpper() == "CHECKED")
                                 {
                                     ObjFilter.Value = " = true ";
@@ -2078,7 +2078,7 @@ namespace SysFramework.Tools.SysGridView2
                         // The column name is wrapped in strftime text and the dates are given as
                         // plain values for a query built by the host.
                         ObjFilter.FieldName = "strftime(" + p_FilterParams.ColumnName + ")";
-                        ObjFilter.Operator = SysFramework.Tools.SysGridView2.Enumerators.Operator.GREATERTHANEQUALTO;
+                        ObjFilter.Operator = Operator.GREATERTHANEQUALTO;
                         ObjFilter.Value = strFromDate;
                         ObjFilter.Conjunction = Conjunction.AND;
                         ObjFilterList.Add(ObjFilter);
@@ -2086,7 +2086,7 @@ namespace SysFramework.Tools.SysGridView2
 
                          ObjFilter = new Filter();
                         ObjFilter.FieldName = "strftime(" + p_FilterParams.ColumnName + ")";
-                        ObjFilter.Operator = SysFramework.Tools.SysGridView2.Enumerators.Operator.LESSTHANEQUALTO;
+                        ObjFilter.Operator = Operator.LESSTHANEQUALTO;
                         ObjFilter.Value = strToDate;
                         ObjFilter.Conjunction = Conjunction.AND;
 

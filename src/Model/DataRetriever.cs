@@ -308,13 +308,13 @@ namespace SysFramework.Tools.SysGridView2.Model
             {
                 Filter objFilter = new Filter();
                 objFilter.FieldName = "ROWID";
-                objFilter.Operator = Enumerators.Operator.GREATERTHAN;
+                objFilter.Operator = Operator.GREATERTHAN;
                 objFilter.Value = lowerPageBoundary;
                 objFilter.Conjunction = Conjunction.AND;
                 objFilterList.Add(objFilter);
 
                 objFilter.FieldName = "ROWID";
-                objFilter.Operator = Enumerators.Operator.LESSTHANEQUALTO;
+                objFilter.Operator = Operator.LESSTHANEQUALTO;
                 objFilter.Value = lowerPageBoundary + rowsPerPage;
                 objFilterList.Add(objFilter);
 
