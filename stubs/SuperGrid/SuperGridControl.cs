@@ -13,6 +13,7 @@ namespace DevComponents.DotNetBar.SuperGrid
         private const int FilterGlyphWidth = 14;
         private static readonly Image EmptyImage = new Bitmap(1, 1);
         private int m_UpdateCount;
+        private bool m_ClickEdit;
         internal readonly DataGridView View = new FilterRowView();
 
         public SuperGridControl()
@@ -124,16 +125,21 @@ namespace DevComponents.DotNetBar.SuperGrid
 
         /// <summary>
         /// Raises FilterBeginEdit for the column; returns false when a handler changed the
-        /// column's filter itself (as a filter dialog does), which ends the edit there.
+        /// column's filter itself or opened a form (a filter dialog or an alert), which ends the edit there.
         /// </summary>
         private bool BeginFilterEdit(GridColumn column)
         {
             object value = column.FilterValue;
             object display = column.FilterDisplayValue;
+            int forms = Application.OpenForms.Count;
+            bool formOpened = false;
+            EventHandler idle = delegate { formOpened |= Application.OpenForms.Count > forms; };
             ActiveFilterPanel = column.FilterPanel;
+            Application.Idle += idle;
             if (FilterBeginEdit != null)
                 FilterBeginEdit(this, new GridFilterBeginEditEventArgs(column.FilterPanel));
-            if (Equals(value, column.FilterValue) && Equals(display, column.FilterDisplayValue))
+            Application.Idle -= idle;
+            if (!formOpened && Equals(value, column.FilterValue) && Equals(display, column.FilterDisplayValue))
                 return true;
             ActiveFilterPanel = null;
             View.Invalidate();
@@ -157,7 +163,9 @@ namespace DevComponents.DotNetBar.SuperGrid
             if (column.FilterEditType != FilterEditType.CheckBox)
             {
                 View.CurrentCell = View[e.ColumnIndex, 0];
+                m_ClickEdit = true;
                 View.BeginEdit(true);
+                m_ClickEdit = false;
             }
             else if (BeginFilterEdit(column))
             {
@@ -168,8 +176,7 @@ namespace DevComponents.DotNetBar.SuperGrid
 
         private void View_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
         {
-            e.Cancel = e.RowIndex >= FilterRows || PrimaryGrid.Columns[e.ColumnIndex].FilterEditType == FilterEditType.CheckBox
-                || !BeginFilterEdit(PrimaryGrid.Columns[e.ColumnIndex]);
+            e.Cancel = !m_ClickEdit || e.RowIndex >= FilterRows || !BeginFilterEdit(PrimaryGrid.Columns[e.ColumnIndex]);
         }
 
         private void View_CellValuePushed(object sender, DataGridViewCellValueEventArgs e)
